@@ -46,19 +46,19 @@ namespace Melreza.WebStore.Extensions.DataBurstServiceLauncher.Services
 								where store.StoreId == uowc.StoreId
 								select store;
 
-					var datafrags = (from store in query
+					var withCurrency = (from store in query
 									 from currency in store.AvailableCurrencies
 									 select new { Store = store, Currency = currency });
 
-					var datafrags2 = (from data in datafrags
+					var withCulture = (from data in withCurrency
 									  from culture in data.Store.AvailableCultures
 									  select new { data.Store, data.Currency, Culture = culture });
 
-					var datafrags3 = from data in datafrags2
+					var withTaxZone = from data in withCulture
 									 from zone in (data.Store.Seller.GeographicZones.OfType<TaxZone>().Concat(new TaxZone[] { null }))
 									 select new { data.Store, data.Currency, data.Culture, TaxZone = zone };
 					
-					var configurations = datafrags3.AsEnumerable()
+					var configurations = withTaxZone.AsEnumerable()
 						.Select(o=>
 						{
 							var configurationStoreId = o.Store.StoreId;
